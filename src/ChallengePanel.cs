@@ -46,7 +46,7 @@ public class ChallengePanel : Panel
             cs.matchWidthOrHeight = 0 ;
 
 
-        HomeController.instance.ChangeBtnScal();
+        HomeController.instance?.ChangeBtnScal();
     }
 
     private void Update()

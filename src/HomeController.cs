@@ -59,6 +59,12 @@ public class HomeController : SceneController<HomeController>
     public void ClickChallengeBtn()
     {
         GameManager.instance.FirstChalllenge();
+        Panel.Open("ChallengePanel");
+    }
+
+    public void ClickGiftBtn()
+    {
+        Panel.Open("LuckyRollerPanel");
     }
 
     /// <summary>

@@ -1,0 +1,102 @@
+// The host's part (stands in for the Unity player): starts the Splash scene, runs the frame loop and reads the
+// player's gestures as typed commands (DESIGN.md, "The host"), printing what each shows.
+using System;
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Object = UnityEngine.Object;
+
+public static class Host
+{
+    static readonly CultureInfo C = CultureInfo.InvariantCulture;
+
+    public static void Start()
+    {
+        Scenes.Register();
+        UnityEngine.SceneManagement.SceneManager.LoadScene("Splash");
+        Engine.Step();
+    }
+
+    /// <summary>Runs one command line; what it shows goes to Engine.Out.</summary>
+    public static void Execute(string line)
+    {
+        var words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0 || words[0].StartsWith("#")) return;
+        string rest = string.Join(" ", words.Skip(1));
+        switch (words[0])
+        {
+            case "wait": Engine.Run(float.Parse(words[1], C)); return;
+            case "screen": Screen(); return;
+            case "click":
+                Act(Find(rest), go =>
+                {
+                    if (go.GetComponent<Button>() is Button b) b.Press();
+                    else if (go.GetComponent<Toggle>() is Toggle t) t.isOn = true;
+                    else Engine.Log(rest + " is neither a button nor a toggle");
+                });
+                return;
+            case "drag": Act(Find(rest), go => go.SendMessage("OnDragExit")); return;
+            case "scroll":
+                Act(Find(words[1]), go => go.GetComponent<ScrollList>().Scroll(int.Parse(words[2]), 0));
+                return;
+            case "touch": Input.Touch(new Vector3(float.Parse(words[1], C), float.Parse(words[2], C))); Engine.Step(); return;
+            case "release": Input.Release(); Engine.Step(); return;
+            case "key": Input.PressKey(Enum.Parse<KeyCode>(words[1])); Engine.Step(); return;
+            case "gui": GUI.pressed = rest; Engine.Step(); GUI.pressed = null; return;
+            case "collision":
+            case "trigger":
+                var a = Find(words[^2]);
+                var b2 = Find(words[^1]);
+                if (a == null || b2 == null) return;
+                Engine.Guard(() =>
+                {
+                    if (words[0] == "trigger")
+                    {
+                        a.SendMessage("OnTriggerEnter2D", b2.GetComponent<Collider2D>());
+                        b2.SendMessage("OnTriggerEnter2D", a.GetComponent<Collider2D>());
+                        return;
+                    }
+                    var message = "OnCollision" + char.ToUpper(words[1][0]) + words[1].Substring(1) + "2D";
+                    a.SendMessage(message, new Collision2D(b2));
+                    b2.SendMessage(message, new Collision2D(a));
+                }, line);
+                Engine.Step();
+                return;
+            default: Engine.Log("unknown command: " + words[0]); return;
+        }
+    }
+
+    static void Act(GameObject go, Action<GameObject> action)
+    {
+        if (go == null) return;
+        Engine.Guard(() => action(go), go.name);
+        Engine.Step();
+    }
+
+    /// <summary>An active object by path, or the first whose name starts with the text.</summary>
+    static GameObject Find(string name)
+    {
+        var go = GameObject.Find(name) ?? Object.FindObjectsOfType<GameObject>().FirstOrDefault(g => g.name.StartsWith(name));
+        if (go == null) Engine.Log("nothing named " + name);
+        return go;
+    }
+
+    static string PathOf(Transform t) => t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
+
+    /// <summary>The scene, the open panels, every active Text and the sprite of every active Image and SpriteRenderer.</summary>
+    static void Screen()
+    {
+        Canvas.ForceUpdateCanvases();
+        Engine.Log("scene: " + Engine.ActiveScene);
+        Engine.Log("panels: " + string.Join(", ", Object.FindObjectsOfType<Panel>().Select(p => p.name)));
+        foreach (var t in Object.FindObjectsOfType<Text>().Where(t => t.enabled))
+            Engine.Log("text " + PathOf(t.transform) + ": " + t.text.Replace("\n", "\\n")
+                + (t.GetComponent<BaseMeshEffect>() != null ? " (" + t.vertices.Count + " vertices)" : ""));
+        foreach (var i in Object.FindObjectsOfType<Image>().Where(i => i.enabled && i.sprite != null))
+            Engine.Log("image " + PathOf(i.transform) + ": " + i.sprite.name);
+        foreach (var s in Object.FindObjectsOfType<SpriteRenderer>().Where(s => s.enabled && s.sprite != null))
+            Engine.Log("sprite " + PathOf(s.transform) + ": " + s.sprite.name);
+        foreach (var g in GUI.drawn) Engine.Log("gui: " + g);
+    }
+}
