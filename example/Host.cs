@@ -95,6 +95,8 @@ public static class Host
                 + (t.GetComponent<BaseMeshEffect>() != null ? " (" + t.vertices.Count + " vertices)" : ""));
         foreach (var i in Object.FindObjectsOfType<Image>().Where(i => i.enabled && i.sprite != null))
             Engine.Log("image " + PathOf(i.transform) + ": " + i.sprite.name);
+        foreach (var a in Object.FindObjectsOfType<UGUISpriteAnimation>())
+            Engine.Log("anim " + PathOf(a.transform) + ": " + string.Join(" ", a.SpriteFrames.Where(f => f != null).Select(f => f.name)));
         foreach (var s in Object.FindObjectsOfType<SpriteRenderer>().Where(s => s.enabled && s.sprite != null))
             Engine.Log("sprite " + PathOf(s.transform) + ": " + s.sprite.name);
         foreach (var g in GUI.drawn) Engine.Log("gui: " + g);
