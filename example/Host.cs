@@ -43,6 +43,7 @@ public static class Host
             case "touch": Input.Touch(new Vector3(float.Parse(words[1], C), float.Parse(words[2], C))); Engine.Step(); return;
             case "release": Input.Release(); Engine.Step(); return;
             case "key": Input.PressKey(Enum.Parse<KeyCode>(words[1])); Engine.Step(); return;
+            case "test1": Scenes.test1 = words.Skip(1).ToArray(); UnityEngine.SceneManagement.SceneManager.LoadScene("Test1"); Engine.Step(); return;
             case "gui": GUI.pressed = rest; Engine.Step(); GUI.pressed = null; return;
             case "collision":
             case "trigger":

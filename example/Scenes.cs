@@ -10,12 +10,14 @@ using UnityEngine.UI;
 public static class Scenes
 {
     static readonly List<GameObject> roots = new List<GameObject>();
+    public static string[] test1 = { "", "" };
 
     public static void Register()
     {
         Engine.RegisterScene("Splash", () => Build(Splash));
         Engine.RegisterScene("Home", () => Build(Home));
         Engine.RegisterScene("Game", () => Build(Game));
+        Engine.RegisterScene("Test1", () => Build(Test1));
     }
 
     static void Build(Action build)
@@ -183,5 +185,13 @@ public static class Scenes
         game.Hat = Add<SpriteRenderer>(Obj("Hat", cat.transform, 0, 1));
         game.hatDownAnima = Obj("HatDown", cat.transform, active: false);
         Add<ParticleSystem>(Obj("collision"));
+    }
+
+    static void Test1()
+    {
+        Camera();
+        var cube = Obj("Cube", null, 1, 2);
+        Add<SpriteRenderer>(cube, r => r.sprite = Art("cube"));
+        Add<Test1>(Obj("Test1"), t => { t.cube = cube; t.mUrl = test1[0]; t.recName = test1[1]; });
     }
 }
