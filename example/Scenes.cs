@@ -61,7 +61,7 @@ public static class Scenes
     static void Background()
     {
         var bg = Obj("Bg");
-        Add<SpriteRenderer>(bg, r => r.sprite = Art("bg1"));
+        Add<SpriteRenderer>(bg, r => r.sprite = Art("bg3"));
         Add<BgChanged>(bg, b => { b.SpriteFrames = Art("bg", 3).ToList(); b.deplay = 0.5f; });
     }
 

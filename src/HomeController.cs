@@ -51,8 +51,9 @@ public class HomeController : SceneController<HomeController>
 
         GameManager.instance.isGoToLevel = false;
 
-        ChangeBtnScal();
+        // The wheel state first, so the hints show a free spin that became pending.
         CheckCanShowShare();
+        ChangeBtnScal();
     }
 
 	
@@ -97,6 +98,11 @@ public class HomeController : SceneController<HomeController>
         if (GameManager.instance.IsFirstCheat() || GameManager.instance.IsSecondCheat())
         {
             Gift.GetComponent<TweenScale>().Play();
+        }
+        else
+        {
+            Gift.GetComponent<TweenScale>().Stop();
+            Gift.transform.localScale = new Vector3(1,1,1);
         }
 
 
