@@ -23,9 +23,9 @@ public class ShopTests
         Assert.True(GameObject.Find("CaidaiObj/Ribbons1").GetComponent<ParticleSystem>().isPlaying);
         Assert.Contains("Skin1/Use: 使用", s);
         s = Play.Do("click Skin1/Use", "screen");
-        Assert.Contains("Skin0/Use", Play.Do("scroll SkinShop/View/List 0", "screen"));
         Assert.Contains("Skin1/Useing: 使用中", s);
         Assert.Equal(1, gm.CurrentSkin);
+        Assert.Contains("Skin0/Use: 使用", Play.Do("scroll SkinShop/View/List 0", "screen"));
         s = Play.Do("click ShopToggle/HandleToggle", "wait 0.5", "scroll HandleShop/View/List 1", "click ShopToggle/HatToggle", "wait 0.5", "scroll HatShop/View/List 1", "screen");
         Assert.Contains("image Canvas/Handle: handle2", s);
         Assert.Contains("anim Canvas/Cat/Hat: hat2_01", s);
