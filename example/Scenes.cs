@@ -120,7 +120,7 @@ public static class Scenes
         Add<Stacking>(game.stacking.gameObject, s => { s.amount = new Vector3(0.2f, 0.2f, 0); s.time = 0.5f; });
         game.stacked = Add<Text>(Obj("Stacked", canvas, 0, 2), t => t.color = new Color(1, 1, 1, 0));
         Add<Stacked>(game.stacked.gameObject);
-        game.image = Add<Image>(Obj("Fade", canvas, active: false), i => i.color = Color.black);
+        game.image = Add<Image>(Obj("Fade", canvas, active: false), i => { i.color = Color.black; i.sprite = Art("fade"); });
         Add<TweenFade>(game.image.gameObject);
         game.Born = Obj("Born", null, 0, 6).transform;
         game.Recycle = Obj("Recycle", null, 0, -6).transform;

@@ -1,0 +1,108 @@
+using System;
+using Xunit;
+
+// Jobs 9-11: a miss without a hat, RevivePanel, SettlementPanel, GameOverPanel and the promo video.
+public class GameOverTests
+{
+    const string R = "Canvas/RevivePanel/", G = "Canvas/GameOverPanel/", S = "Canvas/SettlementPanel/";
+
+    static readonly string[] Round = { "wait 3", "click Canvas/SignPanel/CloseBtn", "drag Canvas/Start", "wait 0.1", "click Canvas/HelpPanel/CloseBtn", "wait 1" };
+
+    // A round reached as a player does, then a miss; coins as if caught in the round.
+    static string Miss(int coins = 0)
+    {
+        Play.Start(Round);
+        GameController.instance.CurrentGameCoin = coins;
+        return Play.Do("trigger Sphere(Clone) Cat", "screen");
+    }
+
+    [Fact]
+    public void MissFadesAndOpensReviveThenReviveGoesOn()
+    {
+        Play.Start(Round);
+        Play.Do("collision enter Hand Sphere(Clone)");
+        var dead = Play.Do("trigger Sphere(Clone) Cat", "screen");
+        Assert.Contains("sprite Cat: cat1_dead", dead);
+        Assert.Contains("image Canvas/Fade: fade", dead);
+        Assert.DoesNotContain("sprite Hand:", dead);
+        Assert.DoesNotContain("RevivePanel", dead);
+        var panel = Play.Do("wait 1", "screen");
+        Assert.Equal(1, GameManager.instance.bestScore);
+        Assert.Contains("panels: RevivePanel", panel);
+        Assert.Contains("text " + R + "Countdown: 5", panel);
+        Assert.Contains("video: promo", panel);
+        Assert.DoesNotContain(R + "Video", panel);
+        Assert.Contains("EzAds: rewarded video shown", Play.Do("click " + R + "ReviveBtn"));
+        // The countdown is hidden: it cannot run out while the ad plays or after.
+        var on = Play.Do("wait 6", "screen");
+        Assert.Contains("panels: \n", on);
+        Assert.Contains("sprite Hand: handle1", on);
+        Assert.Contains("sprite Cat: cat1\n", on);
+        Assert.DoesNotContain("Canvas/Fade", on);
+        Assert.Contains("panels: RevivePanel", Play.Do("trigger Sphere(Clone) Cat", "wait 1", "screen"));
+    }
+
+    [Fact]
+    public void SettlementShowsCoinsGiveUpLaterAndDoublesOnce()
+    {
+        Miss(3);
+        var s = Play.Do("wait 1", "wait 5.2", "screen");
+        Assert.Contains("panels: SettlementPanel", s);
+        Assert.Contains("text " + S + "CoinNum: 3", s);
+        Assert.DoesNotContain(S + "GiveUpBtn", s);
+        Assert.Contains("image " + S + "GiveUpBtn", Play.Do("wait 2", "screen"));
+        Assert.Contains("EzAds: rewarded video shown", Play.Do("click " + S + "DoubleBtn"));
+        Assert.Contains("GameOverPanel", Play.Do("wait 0.6", "screen"));
+        Assert.Equal(3, GameManager.instance.Coins);
+    }
+
+    [Fact]
+    public void GameOverPanelRestartsAndGoesHomeWithPromoHidden()
+    {
+        Miss();
+        var over = Play.Do("wait 1", "wait 5.2", "screen");
+        Assert.Contains("panels: GameOverPanel", over);
+        Assert.DoesNotContain(G + "Promo", over);
+        var again = Play.Do("click " + G + "Restart", "wait 0.1", "screen");
+        Assert.Contains("scene: Game", again);
+        Assert.Contains("sprite Cat: cat1\n", again);
+        Assert.Contains("scene: Home", Play.Do("wait 3", "trigger Cube(Clone) Cat", "wait 6.2", "click " + G + "Home", "wait 0.1", "screen"));
+    }
+
+    // Give-up picks the panel by the round's coins, and the countdown then opens nothing more.
+    [Fact]
+    public void GiveUpGoesToSettlementWithCoinsElseGameOver()
+    {
+        Miss(2);
+        var s = Play.Do("wait 1", "click " + R + "GiveUpBtn", "wait 6", "screen");
+        Assert.Contains("panels: SettlementPanel\n", s);
+        var over = Play.Do("wait 2", "click " + S + "GiveUpBtn", "screen");
+        Assert.Contains("GameOverPanel", over);
+        Assert.Equal(0, GameManager.instance.Coins);
+        Miss();
+        Assert.Contains("panels: GameOverPanel\n", Play.Do("wait 1", "click " + R + "GiveUpBtn", "wait 6", "screen"));
+    }
+
+    [Fact]
+    public void RemoteConfigShowsPromoPlaysUrlAndOpensLink()
+    {
+        var vars = new[] { "GAMEOVER_PROMO_OPEN", "GAMEOVER_PROMO_VIDEO", "GAMEOVER_PROMO_URL" };
+        var values = new[] { "1", "http://ads.test/v.mp4", "http://ads.test/go" };
+        try
+        {
+            for (int i = 0; i < 3; i++) Environment.SetEnvironmentVariable(vars[i], values[i]);
+            Miss();
+            var revive = Play.Do("wait 1", "screen");
+            Assert.Contains("video: http://ads.test/v.mp4", revive);
+            Assert.Contains("image " + R + "Video: promo", revive);
+            Assert.Contains("Application.OpenURL http://ads.test/go", Play.Do("click " + R + "Video"));
+            var over = Play.Do("wait 5.2", "screen");
+            Assert.Contains("video: http://ads.test/v.mp4", over);
+            Assert.Contains("image " + G + "Promo", over);
+            var click = Play.Do("click " + G + "Promo");
+            Assert.Contains("EzAnalytics: Video_Ad, Click", click);
+            Assert.Contains("Application.OpenURL http://ads.test/go", click);
+        }
+        finally { foreach (var v in vars) Environment.SetEnvironmentVariable(v, null); }
+    }
+}
