@@ -33,7 +33,7 @@ public class GameOverTests
         Assert.Contains("video: promo", panel);
         Assert.DoesNotContain(R + "Video", panel);
         Assert.Contains("EzAds: rewarded video shown", Play.Do("click " + R + "ReviveBtn"));
-        // The countdown is hidden: it cannot run out while the ad plays or after.
+        // After the ad the round goes on and no later panel opens.
         var on = Play.Do("wait 6", "screen");
         Assert.Contains("panels: \n", on);
         Assert.Contains("sprite Hand: handle1", on);
