@@ -74,10 +74,12 @@ public static class Host
         Engine.Step();
     }
 
-    /// <summary>An active object by path, or the first whose name starts with the text.</summary>
+    /// <summary>An active object by path, or the first whose name starts with the text (NAME#N: the N-th such one).</summary>
     static GameObject Find(string name)
     {
-        var go = GameObject.Find(name) ?? Object.FindObjectsOfType<GameObject>().FirstOrDefault(g => g.name.StartsWith(name));
+        int h = name.LastIndexOf('#'), n = 0;
+        if (h > 0 && int.TryParse(name.Substring(h + 1), out n)) name = name.Remove(h);
+        var go = (n > 0 ? null : GameObject.Find(name)) ?? Object.FindObjectsOfType<GameObject>().Where(g => g.name.StartsWith(name)).ElementAtOrDefault(Math.Max(n, 1) - 1);
         if (go == null) Engine.Log("nothing named " + name);
         return go;
     }
