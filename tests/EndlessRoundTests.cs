@@ -110,6 +110,9 @@ public class EndlessRoundTests
         Assert.Contains("sprite Cat: cat1\n", miss);
         Assert.Contains("sprite Hand: handle1", miss);
         Assert.False(GameController.instance.pause);
+        var second = Play.Do("trigger Locked(Clone) Cat", "wait 1.1", "screen");
+        Assert.Contains("panels: RevivePanel", second);
+        Assert.Contains("sprite Cat: cat1_dead", second);
     }
 
     [Fact]
@@ -118,8 +121,7 @@ public class EndlessRoundTests
         const string locked = "sprite Born/Locked(Clone)";
         var before = Count(Round("wait 1", "screen"), locked);
         Assert.Equal(before + 2, Count(Play.Do("wait 4", "screen"), locked));
-        GameController.instance.pause = true;
-        var paused = Count(Play.Do("wait 0.1", "screen"), locked);
+        var paused = Count(Play.Do("trigger Locked(Clone) Cat", "wait 0.1", "screen"), locked);
         Assert.Equal(paused, Count(Play.Do("wait 4", "screen"), locked));
     }
 }
