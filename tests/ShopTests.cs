@@ -45,7 +45,10 @@ public class ShopTests
         var s = Play.Start("wait 3", "click Canvas/SignPanel/Days/Day1", "click Canvas/Shop", "wait 1", "click Skin2/Price", "screen");
         Assert.Contains("UnLockSkinPanel/Title: 进行3次挑战", s);
         Assert.Contains("UnLockSkinPanel/Detail: 0/3", s);
-        s = Play.Do("click UnLockSkinPanel/CloseBtn", "wait 0.3", "click ShopToggle/HatToggle", "wait 0.5", "click Hat1/Price", "screen");
+        s = Play.Do("click UnLockSkinPanel/Go", "wait 0.3", "screen");   // a skin's go button opens the challenge list
+        Assert.Contains("LevelNum: 0/6", s);
+        Assert.DoesNotContain("UnLockSkinPanel", s);
+        s = Play.Do("click Canvas/ChallengePanel/BackBtn", "wait 0.3", "click ShopToggle/HatToggle", "wait 0.5", "click Hat1/Price", "screen");
         Assert.Contains("UnLockSkinPanel/Title: 达到50分", s);
         Assert.Contains("UnLockSkinPanel/Detail: 0/50", s);
         s = Play.Do("click UnLockSkinPanel/CloseBtn", "wait 0.3", "click ShopToggle/HandleToggle", "wait 0.5", "click Handle2/Price", "screen");

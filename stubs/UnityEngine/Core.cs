@@ -26,7 +26,6 @@ namespace UnityEngine
 
         public static void Destroy(Object o) => Engine.Destroy(o);
         public static void Destroy(Object o, float t) => Engine.Later(t, () => Engine.Destroy(o));
-        public static void DestroyImmediate(Object o) => Engine.Destroy(o);
         public static void DontDestroyOnLoad(Object o)
         {
             var go = o as GameObject ?? (o as Component)?.gameObject;
@@ -156,7 +155,6 @@ namespace UnityEngine
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartRoutine(this, routine);
         public void StopCoroutine(IEnumerator routine) => Engine.routines.RemoveAll(r => r.owner == (object)this && r.stack.Count > 0 && r.root == routine);
         public void StopCoroutine(Coroutine routine) => Engine.routines.Remove(routine?.routine);
-        public void StopAllCoroutines() => Engine.routines.RemoveAll(r => r.owner == (object)this);
         public void Invoke(string method, float time) => Engine.timers.Add(new Engine.Timer { owner = this, method = method, at = Engine.now + time, rate = -1 });
         public void InvokeRepeating(string method, float time, float repeatRate) =>
             Engine.timers.Add(new Engine.Timer { owner = this, method = method, at = Engine.now + time, rate = repeatRate });
@@ -262,16 +260,15 @@ namespace UnityEngine
     public static class Input
     {
         public static Vector3 mousePosition;
-        static bool held, down, up;
+        static bool held, down;
         static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
         public static bool GetMouseButtonDown(int button) => button == 0 && down;
         public static bool GetMouseButton(int button) => button == 0 && held;
-        public static bool GetMouseButtonUp(int button) => button == 0 && up;
         public static bool GetKeyDown(KeyCode key) => keys.Contains(key);
         public static void Touch(Vector3 point) { down |= !held; held = true; mousePosition = point; }
-        public static void Release() { up = held; held = false; }
+        public static void Release() => held = false;
         public static void PressKey(KeyCode key) => keys.Add(key);
-        internal static void EndFrame() { down = up = false; keys.Clear(); }
+        internal static void EndFrame() { down = false; keys.Clear(); }
         internal static void Reset() { EndFrame(); held = false; mousePosition = Vector3.zero; }
     }
 
@@ -314,7 +311,6 @@ namespace UnityEngine
         public static void Log(string line) => Out.WriteLine(line);
         public static void RegisterScene(string name, Action build) => scenes[name] = build;
         public static string ActiveScene => activeScene;
-        public static GameObject[] SceneRoots() => roots.ToArray();
 
         /// <summary>Runs an action of the host (a tap, a contact) as the engine runs its own: an exception is printed and counted.</summary>
         public static void Guard(Action action, string where)

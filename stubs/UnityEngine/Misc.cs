@@ -18,14 +18,13 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Console.Error.WriteLine(message);
-        public static void LogWarning(object message) => Console.Error.WriteLine("Warning: " + message);
         public static void LogError(object message) => Console.Error.WriteLine("Error: " + message);
     }
 
     // Kept in playerprefs.json in Application.persistentDataPath, written on every change; reloaded when that path changes.
     public static class PlayerPrefs
     {
-        class Store { public Dictionary<string, int> Int = new(); public Dictionary<string, float> Float = new(); public Dictionary<string, string> String = new(); }
+        class Store { public Dictionary<string, int> Int = new(); public Dictionary<string, string> String = new(); }
         static readonly JsonSerializerOptions Options = new() { IncludeFields = true, WriteIndented = true };
         static Store store;
         static string loadedFrom;
@@ -44,17 +43,12 @@ namespace UnityEngine
         }
         internal static void Reset() => store = null;
         static void Write() => File.WriteAllText(loadedFrom, JsonSerializer.Serialize(store, Options));
-        static bool Remove(string key) => Data.Int.Remove(key) | store.Float.Remove(key) | store.String.Remove(key);
+        static bool Remove(string key) => Data.Int.Remove(key) | store.String.Remove(key);
         static void Set<T>(Func<Store, Dictionary<string, T>> d, string key, T value) { Remove(key); d(store)[key] = value; Write(); }
         public static int GetInt(string key, int defaultValue = 0) => Data.Int.TryGetValue(key, out var v) ? v : defaultValue;
-        public static float GetFloat(string key, float defaultValue = 0) => Data.Float.TryGetValue(key, out var v) ? v : defaultValue;
         public static string GetString(string key, string defaultValue = "") => Data.String.TryGetValue(key, out var v) ? v : defaultValue;
         public static void SetInt(string key, int value) => Set(s => s.Int, key, value);
-        public static void SetFloat(string key, float value) => Set(s => s.Float, key, value);
         public static void SetString(string key, string value) => Set(s => s.String, key, value);
-        public static bool HasKey(string key) => Data.Int.ContainsKey(key) || store.Float.ContainsKey(key) || store.String.ContainsKey(key);
-        public static void DeleteKey(string key) { if (Remove(key)) Write(); }
-        public static void DeleteAll() { _ = Data; store = new Store(); Write(); }
         public static void Save() { }
     }
 
@@ -83,7 +77,7 @@ namespace UnityEngine
         None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
         Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
         A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        UpArrow = 273, DownArrow, RightArrow, LeftArrow, Mouse0 = 323, Mouse1, Mouse2
+        UpArrow = 273, DownArrow, RightArrow, LeftArrow
     }
 
     [AttributeUsage(AttributeTargets.Field)]

@@ -4,7 +4,6 @@ namespace UnityEngine
     public class PhysicsMaterial2D : Object
     {
         public float bounciness;
-        public float friction = 0.4f;
     }
 
     public class Rigidbody2D : Component
@@ -23,7 +22,7 @@ namespace UnityEngine
 
     public class BoxCollider2D : Collider2D { public Vector2 size = Vector2.one; }
 
-    public class CircleCollider2D : Collider2D { public float radius = 0.5f; }
+    public class CircleCollider2D : Collider2D { }
 
     /// A contact as the host reports it, seen from one body: the other body's object.
     public class Collision2D
@@ -32,6 +31,5 @@ namespace UnityEngine
         public GameObject gameObject { get; }
         public Transform transform => gameObject.transform;
         public Collider2D collider => gameObject.GetComponent<Collider2D>();
-        public Rigidbody2D rigidbody => gameObject.GetComponent<Rigidbody2D>();
     }
 }

@@ -114,7 +114,6 @@ namespace UnityEngine.UI
     public class VertexHelper
     {
         readonly List<UIVertex> stream = new List<UIVertex>();
-        public int currentVertCount => stream.Count;
         public void Clear() => stream.Clear();
         public void GetUIVertexStream(List<UIVertex> output) { output.Clear(); output.AddRange(stream); }
         public void AddUIVertexTriangleStream(List<UIVertex> verts) => stream.AddRange(verts);
