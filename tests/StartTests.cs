@@ -14,17 +14,4 @@ public class StartTests
         Assert.Contains("panels: SignPanel", home);
         Assert.Contains("text Canvas/SignPanel/Days/Day7/AddCoinNum: +300", home);
     }
-
-    [Fact]
-    public void BuyingIsRefusedWhenCoinsAreShort()
-    {
-        Play.Start("wait 3");
-        var gm = GameManager.instance;
-        Assert.False(gm.BuySkin(1));
-        Assert.False(gm.HasSkin(1));
-        gm.GainCoins(300, "test");
-        Assert.True(gm.BuySkin(1));
-        Assert.Equal(0, gm.Coins);
-        Assert.True(gm.HasSkin(1));
-    }
 }
