@@ -42,8 +42,7 @@ namespace UnityEngine
         }
         public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original, null);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Engine.Clone(original, parent);
-        public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
-        public static Object FindObjectOfType(Type type) => Engine.Found(type).FirstOrDefault();
+        public static T FindObjectOfType<T>() where T : Object => (T)Engine.Found(typeof(T)).FirstOrDefault();
         public static T[] FindObjectsOfType<T>() where T : Object => Engine.Found(typeof(T)).Cast<T>().ToArray();
     }
 
@@ -76,22 +75,9 @@ namespace UnityEngine
             active = value;
             Engine.Refresh(this);
         }
-        public bool CompareTag(string t) => tag == t;
         public Component GetComponent(Type type) => components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c));
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
         public T[] GetComponents<T>() => components.Where(c => !c.destroyed).OfType<T>().ToArray();
-        public T GetComponentInChildren<T>()
-        {
-            if (!activeInHierarchy && inScene) return default;
-            var c = GetComponent<T>();
-            if (c != null) return c;
-            foreach (var child in transform.children)
-            {
-                c = child.gameObject.GetComponentInChildren<T>();
-                if (c != null) return c;
-            }
-            return default;
-        }
         public Component AddComponent(Type type)
         {
             var c = (Component)Activator.CreateInstance(type, true);
@@ -131,12 +117,8 @@ namespace UnityEngine
         public Transform transform => owner.transform;
         public override string name { get => owner.name; set => owner.name = value; }
         public string tag { get => owner.tag; set => owner.tag = value; }
-        public bool CompareTag(string t) => owner.tag == t;
         public Component GetComponent(Type type) => owner.GetComponent(type);
         public T GetComponent<T>() => owner.GetComponent<T>();
-        public T[] GetComponents<T>() => owner.GetComponents<T>();
-        public T GetComponentInChildren<T>() => owner.GetComponentInChildren<T>();
-        public void SendMessage(string method, object value = null) => owner.SendMessage(method, value);
     }
 
     public class Behaviour : Component
@@ -153,16 +135,13 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartRoutine(this, routine);
-        public void StopCoroutine(IEnumerator routine) => Engine.routines.RemoveAll(r => r.owner == (object)this && r.stack.Count > 0 && r.root == routine);
-        public void StopCoroutine(Coroutine routine) => Engine.routines.Remove(routine?.routine);
+        public void StopCoroutine(IEnumerator routine) => Engine.routines.RemoveAll(r => r.owner == (object)this && r.root == routine);
         public void Invoke(string method, float time) => Engine.timers.Add(new Engine.Timer { owner = this, method = method, at = Engine.now + time, rate = -1 });
         public void InvokeRepeating(string method, float time, float repeatRate) =>
             Engine.timers.Add(new Engine.Timer { owner = this, method = method, at = Engine.now + time, rate = repeatRate });
-        public void CancelInvoke() => Engine.timers.RemoveAll(t => t.owner == (object)this);
-        public void CancelInvoke(string method) => Engine.timers.RemoveAll(t => t.owner == (object)this && t.method == method);
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform parentTransform;
         internal List<Transform> children = new List<Transform>();
@@ -194,7 +173,6 @@ namespace UnityEngine
         public Transform root => parentTransform == null ? this : parentTransform.root;
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
-        public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
         public void SetParent(Transform newParent) => SetParent(newParent, true);
         public void SetParent(Transform newParent, bool worldPositionStays)
@@ -245,7 +223,6 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
-        public float progress => isDone ? 1 : 0;
     }
 
     public static class Time
@@ -339,8 +316,7 @@ namespace UnityEngine
             {
                 if (t.rate > 0) t.at += t.rate; else timers.Remove(t);
                 if (t.action != null) Guard(t.action, "a delayed call");
-                else if (t.owner != null) Call(t.owner, t.method);
-                else timers.Remove(t);
+                else Call(t.owner, t.method);
             }
             foreach (var c in Live()) if (c.started && Alive(c)) Call(c, "OnGUI");
             Input.EndFrame();
@@ -447,7 +423,7 @@ namespace UnityEngine
             }
             else o.destroyed = true;
             routines.RemoveAll(r => r.owner == null);
-            timers.RemoveAll(t => t.owner != null && t.owner.destroyed);
+            timers.RemoveAll(t => t.owner is MonoBehaviour m && m.destroyed);
         }
 
         internal static void Later(float seconds, Action action) => timers.Add(new Timer { action = action, at = now + seconds, rate = -1 });

@@ -19,7 +19,6 @@ namespace UnityEngine
         public string error { get; private set; }
         public bool isDone => done;
         public byte[] bytes => data;
-        public string text => Encoding.UTF8.GetString(data);
         public AssetBundle assetBundle => bundle ??= new AssetBundle(data, url);
         public override bool keepWaiting => !done;
 
