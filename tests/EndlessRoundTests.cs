@@ -11,6 +11,8 @@ public class EndlessRoundTests
     static string[] Hits(string piece) => Enumerable.Range(1, 10).Select(i => $"collision enter Hand {piece}(Clone)#{i}").Append("screen").ToArray();
     static string[] Stack(int n) => Enumerable.Range(1, n).Select(i => $"collision stay Locked(Clone)#{i} Locked(Clone)#{i + 1}").ToArray();
     static Vector3 At(string path) => GameObject.Find(path).transform.position;
+    static int Falling(string screen) => Regex.Matches(screen, "sprite (BroderSpwan|SphereSpwan|CubeSpwan|FishSpwan|Rotate)/").Count;
+    static int SpawnedIn9Seconds() => -Falling(Play.Do("screen")) + Falling(Play.Do("wait 9", "screen"));
     const string Coin = "sprite CoinSpawn/Coin(Clone): coin";
 
     [Fact]
@@ -57,7 +59,9 @@ public class EndlessRoundTests
     [Fact]
     public void ScoresDropCoinsAndAPillCoinsPayAndPillsBringHands()
     {
-        Round("wait 20", "screen");
+        Round("wait 2");
+        Assert.Equal(9, SpawnedIn9Seconds());
+        Play.Do("wait 49");
         Play.Do(Hits("Locked"));
         var at20 = Play.Do(Hits("Broder"));
         Assert.Equal(5, Count(at20, Coin));
@@ -67,7 +71,7 @@ public class EndlessRoundTests
         Assert.Contains("Score: 40 ", at40);
         Assert.Equal(15, Count(at40, Coin));
         Assert.Contains("sprite PillSpawn/Pill(Clone): pill", at40);
-        Assert.Equal(0.9f, GameController.instance.deplay, 3);
+        Assert.Equal(10, SpawnedIn9Seconds());
 
         var coin = Play.Do("collision enter Hand Coin(Clone)", "screen");
         Assert.Equal(1, GameManager.instance.Coins);

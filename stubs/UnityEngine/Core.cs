@@ -135,7 +135,8 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartRoutine(this, routine);
-        public void StopCoroutine(IEnumerator routine) => Engine.routines.RemoveAll(r => r.owner == (object)this && r.root == routine);
+        public void StopCoroutine(IEnumerator routine) =>
+            Engine.routines.RemoveAll(r => r.owner == (object)this && r.root == routine && (r.done = true));
         public void Invoke(string method, float time) => Engine.timers.Add(new Engine.Timer { owner = this, method = method, at = Engine.now + time, rate = -1 });
         public void InvokeRepeating(string method, float time, float repeatRate) =>
             Engine.timers.Add(new Engine.Timer { owner = this, method = method, at = Engine.now + time, rate = repeatRate });
@@ -389,7 +390,7 @@ namespace UnityEngine
                     bool enable = on && !c.destroyed && (!(c is Behaviour b) || b.enabled);
                     if (enable && !c.enabledCalled) { c.enabledCalled = true; Call(c, "OnEnable"); }
                     else if (!enable && c.enabledCalled) { c.enabledCalled = false; Call(c, "OnDisable"); }
-                    if (!g.activeInHierarchy) routines.RemoveAll(r => r.owner == (object)c);
+                    if (!g.activeInHierarchy) routines.RemoveAll(r => r.owner == (object)c && (r.done = true));
                 }
             }
         }
