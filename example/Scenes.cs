@@ -156,7 +156,7 @@ public static class Scenes
         Spawner<AddScoreSpawn>("AddScore");
         Spawner<BlingSpawn>("Bling");
         var locked = Spawner<LockedSpawn>("Locked");
-        locked.CanCreat = true;
+        locked.CanCreat = gm.lockedTypes.Count == 0;   // endless rounds only: challenge levels keep their own rules
         locked.deplay = 2;
         locked.Parent = game.Born;
 

@@ -54,13 +54,13 @@ public class ChallengeTests
     public void LevelOneRoundHasSmallHeavyPiecesAndReachingItsScoreWinsAndOpensLevelTwo()
     {
         Round(1);
-        Play.Do("wait 4");
+        Play.Do("wait 5");
         Assert.All(Object.FindObjectsOfType<Locked>(), p => { Assert.Equal(0.25f, p.transform.localScale.x); Assert.Equal(3, p.rb2D.gravityScale); });
-        var s = Play.Do("collision enter Hand Cube(Clone)", "collision enter Hand Sphere(Clone)", "collision enter Hand Broder(Clone)",
-            "collision enter Hand Fish(Clone)", "collision enter Hand Fish(Clone)", "screen");
+        var hits = Enumerable.Range(0, 4).Select(_ => "collision enter Hand " + Piece()).ToList();
+        var s = Play.Do(hits.Append(hits[0]).Append("screen").ToArray());
         Assert.Contains("text Canvas/Score: 4", s);   // a piece scores once
         Assert.Contains("panels: \n", s);
-        s = Play.Do("collision enter Hand Locked(Clone)", "screen");
+        s = Play.Do("collision enter Hand " + Piece(), "screen");
         Assert.Contains("panels: ChallengeSuccessPanel\n", s);
         Assert.Contains("text Canvas/ChallengeSuccessPanel/Text: 挑战成功！", s);
         Assert.True(Gm.LevelIsComplete(0));
@@ -78,7 +78,8 @@ public class ChallengeTests
     public void AMissLosesAndReopensTheSameLevel()
     {
         Round(1);
-        var s = Play.Do("wait 4", "trigger Cube(Clone) Cat", "screen");
+        Play.Do("wait 1");
+        var s = Play.Do("trigger " + Piece() + " Cat", "screen");
         Assert.Contains("panels: ChallengeFailPanel\n", s);
         Assert.Contains("sprite Cat: cat1_dead", s);
         Assert.Equal(1, Gm.GetChallengeCount());
@@ -97,13 +98,14 @@ public class ChallengeTests
         Assert.DoesNotContain("Cube(Clone)", s);
         Assert.DoesNotContain("Sphere(Clone)", s);
         Assert.DoesNotContain("Broder(Clone)", s);
+        Assert.DoesNotContain("Locked(Clone)", s);
     }
 
     [Fact]
     public void DoughnutsReachingTheCatCountAndEveryGoalIsNeededToWin()
     {
         Round(4, 3);
-        Play.Do("wait 8");
+        Play.Do("wait 20");
         string d1 = Piece(true), d2 = Piece(true);
         for (int i = 0; i < 10; i++) Play.Do("collision enter Hand " + Piece());
         var s = Play.Do("trigger " + d1 + " Cat", "collision enter Hand " + Piece(), "screen");
