@@ -1,5 +1,8 @@
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -34,11 +37,26 @@ public class OutlineAndBundleTests
         Assert.All(v.Skip(48), x => Assert.Equal(Vector2.one, x.uv1));
     }
 
+    // Serves the bundle file `sphere` once, over http on 127.0.0.1 at a free port.
     static string Bundle(string sprite)
     {
-        var dir = Directory.CreateTempSubdirectory().FullName;
-        File.WriteAllText(Path.Combine(dir, "sphere"), "{ \"name\": \"sphere\", \"components\": [ { \"type\": \"SpriteRenderer\", \"sprite\": { \"sprite\": \"" + sprite + "\" } } ] }");
-        return $"test1 file://{dir}/ sphere";
+        var body = Encoding.UTF8.GetBytes("{ \"name\": \"sphere\", \"components\": [ { \"type\": \"SpriteRenderer\", \"sprite\": { \"sprite\": \"" + sprite + "\" } } ] }");
+        var free = new TcpListener(IPAddress.Loopback, 0);
+        free.Start();
+        var url = $"http://127.0.0.1:{((IPEndPoint)free.LocalEndpoint).Port}/";
+        free.Stop();
+        var server = new HttpListener();
+        server.Prefixes.Add(url);
+        server.Start();
+        server.BeginGetContext(r =>
+        {
+            var c = server.EndGetContext(r);
+            c.Response.StatusCode = c.Request.Url.AbsolutePath == "/sphere" ? 200 : 404;
+            c.Response.OutputStream.Write(body);
+            c.Response.Close();
+            server.Close();
+        }, null);
+        return $"test1 {url} sphere";
     }
 
     [Fact]

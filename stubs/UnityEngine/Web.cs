@@ -4,45 +4,38 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net.Http;
 using System.Text;
-using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-    /// Reads file:// URLs at once and http(s) URLs on a background task; a coroutine yielding it waits until isDone.
+    /// Reads file:// and http(s) URLs at once, in the constructor, so a coroutine yielding it resumes on the next frame whatever the pace of the frame loop.
     public class WWW : CustomYieldInstruction
     {
         static readonly HttpClient http = new HttpClient();
         public readonly string url;
-        volatile bool done;
         byte[] data = new byte[0];
         AssetBundle bundle;
         public string error { get; private set; }
-        public bool isDone => done;
+        public bool isDone => true;
         public byte[] bytes => data;
         public AssetBundle assetBundle => bundle ??= new AssetBundle(data, url);
-        public override bool keepWaiting => !done;
+        public override bool keepWaiting => false;
 
         public WWW(string url)
         {
             this.url = url;
-            if (url.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
+            try
             {
-                try { data = File.ReadAllBytes(Uri.UnescapeDataString(url.Substring(7))); } catch (Exception e) { error = e.Message; }
-                done = true;
-            }
-            else if (url.StartsWith("http://", StringComparison.OrdinalIgnoreCase) || url.StartsWith("https://", StringComparison.OrdinalIgnoreCase))
-                Task.Run(async () =>
+                if (url.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
+                    data = File.ReadAllBytes(Uri.UnescapeDataString(url.Substring(7)));
+                else if (url.StartsWith("http://", StringComparison.OrdinalIgnoreCase) || url.StartsWith("https://", StringComparison.OrdinalIgnoreCase))
                 {
-                    try
-                    {
-                        using var r = await http.GetAsync(url);
-                        data = await r.Content.ReadAsByteArrayAsync();
-                        if (!r.IsSuccessStatusCode) error = (int)r.StatusCode + " " + r.ReasonPhrase;
-                    }
-                    catch (Exception e) { error = e.Message; }
-                    done = true;
-                });
-            else { error = "unsupported URL: " + url; done = true; }
+                    using var r = http.GetAsync(url).GetAwaiter().GetResult();
+                    data = r.Content.ReadAsByteArrayAsync().GetAwaiter().GetResult();
+                    if (!r.IsSuccessStatusCode) error = (int)r.StatusCode + " " + r.ReasonPhrase;
+                }
+                else error = "unsupported URL: " + url;
+            }
+            catch (Exception e) { error = e.Message; }
         }
     }
 
