@@ -87,21 +87,34 @@ public static class Host
 
     static string PathOf(Transform t) => t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
 
-    /// <summary>The scene, the open panels, every active Text and the sprite of every active Image and SpriteRenderer.</summary>
+    /// <summary>World position (two decimals), then world scale and alpha where they are not 1.</summary>
+    static string Where(Transform t, Color color)
+    {
+        var p = t.position;
+        float sx = 1, sy = 1;
+        for (var u = t; u != null; u = u.parent) { sx *= u.localScale.x; sy *= u.localScale.y; }
+        return string.Format(C, " at ({0:F2}, {1:F2})", p.x, p.y)
+            + (Math.Abs(sx - 1) < 0.005f && Math.Abs(sy - 1) < 0.005f ? "" : string.Format(C, sx == sy ? " scale {0:F2}" : " scale ({0:F2}, {1:F2})", sx, sy))
+            + (Math.Abs(color.a - 1) < 0.005f ? "" : string.Format(C, " alpha {0:F2}", color.a));
+    }
+
+    /// <summary>The scene, the open panels, the camera, every active Text and the sprite of every active Image and SpriteRenderer with where it is.</summary>
     static void Screen()
     {
         Canvas.ForceUpdateCanvases();
         Engine.Log("scene: " + Engine.ActiveScene);
         Engine.Log("panels: " + string.Join(", ", Object.FindObjectsOfType<Panel>().Select(p => p.name)));
+        if (Camera.main is Camera cam)
+            Engine.Log("camera " + PathOf(cam.transform) + (Math.Abs(cam.transform.eulerAngles.z) < 0.005f ? "" : string.Format(C, " rotation {0:F2}", cam.transform.eulerAngles.z)));
         foreach (var t in Object.FindObjectsOfType<Text>().Where(t => t.enabled))
             Engine.Log("text " + PathOf(t.transform) + ": " + t.text.Replace("\n", "\\n")
                 + (t.GetComponent<BaseMeshEffect>() != null ? " (" + t.vertices.Count + " vertices)" : ""));
         foreach (var i in Object.FindObjectsOfType<Image>().Where(i => i.enabled && i.sprite != null))
-            Engine.Log("image " + PathOf(i.transform) + ": " + i.sprite.name);
+            Engine.Log("image " + PathOf(i.transform) + ": " + i.sprite.name + Where(i.transform, i.color));
         foreach (var a in Object.FindObjectsOfType<UGUISpriteAnimation>())
             Engine.Log("anim " + PathOf(a.transform) + ": " + string.Join(" ", a.SpriteFrames.Where(f => f != null).Select(f => f.name)));
         foreach (var s in Object.FindObjectsOfType<SpriteRenderer>().Where(s => s.enabled && s.sprite != null))
-            Engine.Log("sprite " + PathOf(s.transform) + ": " + s.sprite.name);
+            Engine.Log("sprite " + PathOf(s.transform) + ": " + s.sprite.name + Where(s.transform, s.color));
         foreach (var g in GUI.drawn) Engine.Log("gui: " + g);
     }
 }

@@ -111,7 +111,7 @@ public class EndlessRoundTests
         var miss = Play.Do("trigger Locked(Clone) Cat", "wait 1", "screen");
         Assert.Contains("sound: Hat", miss);
         Assert.Equal(-20, At("Cat/Hat").y);
-        Assert.Contains("sprite Cat: cat1\n", miss);
+        Assert.Contains("sprite Cat: cat1 at", miss);
         Assert.Contains("sprite Hand: handle1", miss);
         Assert.False(GameController.instance.pause);
         var second = Play.Do("trigger Locked(Clone) Cat", "wait 1.1", "screen");

@@ -37,7 +37,7 @@ public class GameOverTests
         var on = Play.Do("wait 6", "screen");
         Assert.Contains("panels: \n", on);
         Assert.Contains("sprite Hand: handle1", on);
-        Assert.Contains("sprite Cat: cat1\n", on);
+        Assert.Contains("sprite Cat: cat1 at", on);
         Assert.DoesNotContain("Canvas/Fade", on);
         Assert.Contains("panels: RevivePanel", Play.Do("trigger Sphere(Clone) Cat", "wait 1", "screen"));
     }
@@ -65,7 +65,7 @@ public class GameOverTests
         Assert.DoesNotContain(G + "Promo", over);
         var again = Play.Do("click " + G + "Restart", "wait 0.1", "screen");
         Assert.Contains("scene: Game", again);
-        Assert.Contains("sprite Cat: cat1\n", again);
+        Assert.Contains("sprite Cat: cat1 at", again);
         Assert.Contains("scene: Home", Play.Do("wait 3", "trigger Cube(Clone) Cat", "wait 6.2", "click " + G + "Home", "wait 0.1", "screen"));
     }
 
