@@ -12,7 +12,11 @@ public class EndlessRoundTests
     static string[] Stack(int n) => Enumerable.Range(1, n).Select(i => $"collision stay Locked(Clone)#{i} Locked(Clone)#{i + 1}").ToArray();
     static Vector3 At(string path) => GameObject.Find(path).transform.position;
     static int Falling(string screen) => Regex.Matches(screen, "sprite (BroderSpwan|SphereSpwan|CubeSpwan|FishSpwan|Rotate)/").Count;
-    static int SpawnedIn9Seconds() => -Falling(Play.Do("screen")) + Falling(Play.Do("wait 9", "screen"));
+    static int SpawnedIn9Seconds()
+    {
+        int before = Falling(Play.Do("screen"));
+        return Falling(Play.Do("wait 9", "screen")) - before;
+    }
     const string Coin = "sprite CoinSpawn/Coin(Clone): coin";
 
     [Fact]

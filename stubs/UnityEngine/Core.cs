@@ -135,8 +135,7 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartRoutine(this, routine);
-        public void StopCoroutine(IEnumerator routine) =>
-            Engine.routines.RemoveAll(r => r.owner == (object)this && r.root == routine && (r.done = true));
+        public void StopCoroutine(IEnumerator routine) => Engine.StopRoutines(r => r.owner == (object)this && r.root == routine);
         public void Invoke(string method, float time) => Engine.timers.Add(new Engine.Timer { owner = this, method = method, at = Engine.now + time, rate = -1 });
         public void InvokeRepeating(string method, float time, float repeatRate) =>
             Engine.timers.Add(new Engine.Timer { owner = this, method = method, at = Engine.now + time, rate = repeatRate });
@@ -390,7 +389,7 @@ namespace UnityEngine
                     bool enable = on && !c.destroyed && (!(c is Behaviour b) || b.enabled);
                     if (enable && !c.enabledCalled) { c.enabledCalled = true; Call(c, "OnEnable"); }
                     else if (!enable && c.enabledCalled) { c.enabledCalled = false; Call(c, "OnDisable"); }
-                    if (!g.activeInHierarchy) routines.RemoveAll(r => r.owner == (object)c && (r.done = true));
+                    if (!g.activeInHierarchy) StopRoutines(r => r.owner == (object)c);
                 }
             }
         }
@@ -423,7 +422,7 @@ namespace UnityEngine
                 c.owner.components.Remove(c);
             }
             else o.destroyed = true;
-            routines.RemoveAll(r => r.owner == null);
+            StopRoutines(r => r.owner == null);
             timers.RemoveAll(t => t.owner is MonoBehaviour m && m.destroyed);
         }
 
@@ -463,6 +462,8 @@ namespace UnityEngine
             Advance(r);
             return new Coroutine { routine = r };
         }
+        /// <summary>Ends the routines that match: they leave the list and are marked done, so neither the running frame nor a waiter sees them again.</summary>
+        internal static void StopRoutines(Predicate<Routine> which) => routines.RemoveAll(r => which(r) && (r.done = true));
         static bool Ready(Routine r)
         {
             if (r.owner == null || !r.owner.gameObject.activeInHierarchy) { r.done = true; return false; }
@@ -470,7 +471,7 @@ namespace UnityEngine
             {
                 case WaitForSeconds _: return now >= r.until - 1e-6;
                 case CustomYieldInstruction y: return !y.keepWaiting;
-                case Coroutine co: return co.routine == null || co.routine.done || !routines.Contains(co.routine);
+                case Coroutine co: return co.routine == null || co.routine.done;
                 case AsyncOperation op: return op.isDone;
                 default: return true;
             }
