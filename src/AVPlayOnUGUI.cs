@@ -18,6 +18,7 @@ public class AVPlayOnUGUI : MonoBehaviour {
     Image image;
     RawImage rawImage;
     VideoPlayer player;
+    Texture2D texture;
     public UIMode UI;
 
     void Start () {
@@ -42,12 +43,14 @@ public class AVPlayOnUGUI : MonoBehaviour {
             }
             int width = player.targetTexture.width;
             int height = player.targetTexture.height;
-            // A new texture and sprite are made every frame and are never destroyed.
-            Texture2D texture = new Texture2D (width, height, TextureFormat.ARGB32, false);
+            // The texture and its sprite are made once; each frame copies the video into the texture.
+            if (texture == null) {
+                texture = new Texture2D (width, height, TextureFormat.ARGB32, false);
+                image.sprite = Sprite.Create (texture, new Rect (0, 0, texture.width, texture.height), new Vector2 (0.5f, 0.5f));
+            }
 RenderTexture.active = player.targetTexture;
             texture.ReadPixels (new Rect (0, 0, width, height), 0, 0);
             texture.Apply ();
-            image.sprite = Sprite.Create (texture, new Rect (0, 0, texture.width, texture.height), new Vector2 (0.5f, 0.5f));
            
         }
 

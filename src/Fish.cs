@@ -28,7 +28,9 @@ public class Fish : Locked
     public void OnCollisionStay2D(Collision2D collision)
     {        
         // Any contact other than the hand scores and plays the burst. Every contact, including the
-        // hand, destroys the fish.
+        // hand, destroys the fish; Destroy waits for the frame's end, so later contacts in that
+        // frame find the fish disabled and do nothing.
+        if (!enabled) return;
         if (collision.gameObject.layer != GameManager.instance.handLayer)
         {
             system.transform.position = transform.position.ToV2();
@@ -39,6 +41,7 @@ public class Fish : Locked
     }
     public override void Recycle() {
         time = 0;
+        enabled = false;
         Destroy(this.gameObject);
         base.Recycle();
     }

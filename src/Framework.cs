@@ -110,7 +110,7 @@ public class EzSpawner<TComp, TSelf> : EzPool<TComp, TSelf> where TComp : Compon
 // Delayed and repeated calls on the frame loop (all segments run in Update).
 public static class EzTiming
 {
-    class Job { public float at, interval; public Action action; }
+    public class Job { internal float at, interval; internal Action action; }
 
     class Runner : MonoBehaviour
     {
@@ -151,8 +151,16 @@ public static class EzTiming
         Jobs.jobs.Add(new Job { at = Time.time + delay, action = action });
     }
 
-    public static void CallForever(float interval, Action action)
+    public static Job CallForever(float interval, Action action)
     {
-        Jobs.jobs.Add(new Job { at = Time.time + interval, interval = Math.Max(interval, 1e-4f), action = action });
+        var job = new Job { at = Time.time + interval, interval = Math.Max(interval, 1e-4f), action = action };
+        Jobs.jobs.Add(job);
+        return job;
+    }
+
+    // Stops a call that CallForever started.
+    public static void Kill(Job job)
+    {
+        if (runner != null) runner.jobs.Remove(job);
     }
 }

@@ -15,6 +15,7 @@ public class Locked : MonoBehaviour
     public Rigidbody2D rb2D;
     private bool isShake;
     private bool isRotation;
+    private EzTiming.Job rotating;
     private TweenRotate tweenRotate;
     private float targrt = 10;
 
@@ -35,6 +36,11 @@ public class Locked : MonoBehaviour
 
     public virtual void OnEnable()
     {
+        // A pooled piece turns again when reused, because Start runs only once per instance.
+        if (isRotation)
+        {
+            Rotation();
+        }
     }
 
     void SetLockedType()
@@ -77,7 +83,7 @@ public class Locked : MonoBehaviour
                     break;
                 case LockedType.HightElastic:
                     isShake = false;
-                    Singleton<GameController>.instance.pm2d[0].bounciness = 0.6f;
+                    Singleton<GameController>.instance.pm2d[0].bounciness = 0.9f;
                     rb2D.sharedMaterial = Singleton<GameController>.instance.pm2d[0];
                     break;
                 case LockedType.Speed:
@@ -94,9 +100,9 @@ public class Locked : MonoBehaviour
 
     void Rotation()
     {
-        // Turns 10 degrees about every 0.01 s with no stop handle, so it keeps running after the
-        // object is recycled.
-        EzTiming.CallForever(0.01f, () => transform.Rotate(new Vector3(0, 0, 10f)));
+        // Turns 10 degrees about every 0.01 s until the piece is recycled.
+        isRotation = true;
+        rotating = EzTiming.CallForever(0.01f, () => transform.Rotate(new Vector3(0, 0, 10f)));
     }
 
     void Speed()
@@ -167,8 +173,10 @@ public class Locked : MonoBehaviour
 
     public virtual void Recycle()
     {
-        // Only pieces with a TweenRotate have anything to undo here; their gravity goes back to
-        // 0.8.
+        EzTiming.Kill(rotating);
+        rotating = null;
+        // Of the rest, only pieces with a TweenRotate have anything to undo here; their gravity
+        // goes back to 0.8.
         TweenRotate tweenRotate= GetComponent<TweenRotate>();
         if (tweenRotate != null)
         {

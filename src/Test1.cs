@@ -25,7 +25,7 @@ public class Test1 : MonoBehaviour {
 
  
 
-		if(w.isDone)
+		if(w.isDone && string.IsNullOrEmpty(w.error))
 		{
 
 
@@ -70,6 +70,8 @@ public class Test1 : MonoBehaviour {
 
 		// The bundle asset must be named the same as the file, recName.
 		GameObject obj = Instantiate(w.assetBundle.LoadAsset(recName,typeof(GameObject))) as GameObject;
+		// Unloaded, so the next press can load the same bundle again; the copy stays.
+		w.assetBundle.Unload(false);
 
 		obj.transform.position = cube.transform.position;
 	}

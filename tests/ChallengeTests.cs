@@ -114,4 +114,20 @@ public class ChallengeTests
         s = Play.Do("trigger " + d2 + " Cat", "collision enter Hand " + Piece(), "screen");
         Assert.Contains("panels: ChallengeSuccessPanel\n", s);
     }
+
+    [Fact]
+    public void RotationLevelTurnsPiecesOnlyWhileInPlayAndAgainWhenReused()
+    {
+        Round(5, 4);
+        Play.Do("wait 3");
+        var cube = Object.FindObjectsOfType<Cube>()[0];
+        float Turn() { var z = cube.transform.rotation.eulerAngles.z; Play.Do("wait 0.1"); return cube.transform.rotation.eulerAngles.z - z; }
+        Assert.NotEqual(0, Turn());
+        cube.transform.position = new Vector3(6, 0, 0);   // out of play: recycled
+        Play.Do("wait 0.1");
+        Assert.False(cube.gameObject.activeSelf);
+        Assert.Equal(0, Turn());
+        for (int i = 0; i < 20 && !cube.gameObject.activeSelf; i++) Play.Do("wait 0.5");
+        Assert.NotEqual(0, Turn());
+    }
 }

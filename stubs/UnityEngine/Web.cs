@@ -51,6 +51,7 @@ namespace UnityEngine
             asset ??= Assets.LoadFromJson(Encoding.UTF8.GetString(data), label);
             return asset != null && asset.name == name && type.IsInstanceOfType(asset) ? asset : null;
         }
+        public void Unload(bool unloadAllLoadedObjects) { asset = null; }
     }
 
     /// The host sets `pressed` (cleared by it at the end of the frame); `drawn` lists what the last OnGUI frame drew (buttons as "[label]").
