@@ -174,7 +174,6 @@ public class Locked : MonoBehaviour
     public virtual void Recycle()
     {
         EzTiming.Kill(rotating);
-        rotating = null;
         // Of the rest, only pieces with a TweenRotate have anything to undo here; their gravity
         // goes back to 0.8.
         TweenRotate tweenRotate= GetComponent<TweenRotate>();

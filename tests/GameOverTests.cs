@@ -99,9 +99,10 @@ public class GameOverTests
             var over = Play.Do("wait 5.2", "screen");
             Assert.Contains("video: http://ads.test/v.mp4", over);
             Assert.Contains("image " + G + "Promo", over);
-            var promo = UnityEngine.GameObject.Find(G + "Promo").GetComponent<UnityEngine.UI.Image>().sprite;
+            var promo = UnityEngine.GameObject.Find(G + "Promo").GetComponent<UnityEngine.UI.Image>();
+            var sprite = promo.sprite;
             Play.Do("wait 0.1");
-            Assert.Same(promo, UnityEngine.GameObject.Find(G + "Promo").GetComponent<UnityEngine.UI.Image>().sprite);   // one sprite for the video, not one a frame
+            Assert.Same(sprite, promo.sprite);   // one sprite for the video, not one a frame
             var click = Play.Do("click " + G + "Promo");
             Assert.Contains("EzAnalytics: Video_Ad, Click", click);
             Assert.Contains("Application.OpenURL http://ads.test/go", click);
