@@ -22,9 +22,9 @@ public class BetterOutline : Shadow
         vh.GetUIVertexStream(verts);
 
         int originalCount = verts.Count;
-        int neededCpacity = verts.Count * 5;
-        if (verts.Capacity < neededCpacity)
-            verts.Capacity = neededCpacity;
+        int neededCapacity = verts.Count * 5;
+        if (verts.Capacity < neededCapacity)
+            verts.Capacity = neededCapacity;
 
         int start = 0;
         int end = 0;

@@ -155,12 +155,12 @@ public class GameController : Singleton<GameController>
         if (!isAllFish)
             StartCoroutine(CreatLocked());
         else
-            StartCoroutine(AllCrteateFish());
+            StartCoroutine(AllCreateFish());
 
         GameManager.instance.OnGameStart();
     }
 
-    IEnumerator AllCrteateFish()
+    IEnumerator AllCreateFish()
     {
         while (true)
         {
@@ -339,7 +339,7 @@ public class GameController : Singleton<GameController>
             // time to play.
             GameManager.instance.UpdateScore(score);
             Panel.Open("ChallengeFailPanel");
-            ChalleengFail();
+            ChallengeFail();
             EzTiming.CallDelayed(3, () => Panel.Open("ChallengePanel"));
         }
         else
@@ -393,7 +393,7 @@ public class GameController : Singleton<GameController>
 
     }
 
-    private void ChalleengFail()
+    private void ChallengeFail()
     {
         Handheld.Vibrate();
         GameManager.instance.StopPlaySound();
@@ -448,24 +448,24 @@ public class GameController : Singleton<GameController>
         mouth.SetActive(true);
     }
 
-    private int num;
+    private int stackBonus;
     /// <summary>
-    /// Moves the current stack count into num and shows it; Stacked adds num to the score later,
-    /// when the label's animation calls back.
+    /// Moves the current stack count into stackBonus and shows it; Stacked adds it to the score
+    /// later, when the label's animation calls back.
     /// </summary>
     public void Stack()
     {
-        num = stackedNum;
-        Debug.Log(num);
+        stackBonus = stackedNum;
+        Debug.Log(stackBonus);
         stackedNum = 0;
         stacked.color = stacked.color.NewA(1);
-        stacked.text = "叠高高 !+"+num+"!";
+        stacked.text = "叠高高 !+"+stackBonus+"!";
         stacked.GetComponent<Stacked>().OnStacked();
     }
 
     public void Stacked()
     {
-        score += num;
+        score += stackBonus;
     }
     private bool isCreateCoin;
 }

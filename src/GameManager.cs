@@ -145,8 +145,8 @@ public class GameManager : Singleton<GameManager>
     public void SetSecondCheatNone() { Set("SecondCheat", 1); }   // the wait is over: a free spin is pending
     public void SecondCheat() { Set("SecondCheat", 0); }          // the free spin was taken
     public bool IsFirstShop() { return Get("FirstShop") == 0; }
-    public bool IsFirstChalllenge() { return Get("FirstChallenge") == 0; }
-    public void FirstChalllenge() { Set("FirstChallenge", 1); }
+    public bool IsFirstChallenge() { return Get("FirstChallenge") == 0; }
+    public void FirstChallenge() { Set("FirstChallenge", 1); }
 
     // Prize wheel time (ticks)
     public DateTime GetLuckTime()

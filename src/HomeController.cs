@@ -52,14 +52,14 @@ public class HomeController : SceneController<HomeController>
         GameManager.instance.isGoToLevel = false;
 
         // The wheel state first, so the hints show a free spin that became pending.
-        CheckCanShowShare();
+        CheckCanCheat();
         ChangeBtnScal();
     }
 
 	
     public void ClickChallengeBtn()
     {
-        GameManager.instance.FirstChalllenge();
+        GameManager.instance.FirstChallenge();
         Panel.Open("ChallengePanel");
     }
 
@@ -75,11 +75,11 @@ public class HomeController : SceneController<HomeController>
     /// </summary>
     public void ChangeBtnScal()
     {
-        if (!GameManager.instance.IsFirstCheat()&&!GameManager.instance.IsFirstShop()&&!GameManager.instance.IsSecondCheat()&&GameManager.instance.IsFirstChalllenge())
+        if (!GameManager.instance.IsFirstCheat()&&!GameManager.instance.IsFirstShop()&&!GameManager.instance.IsSecondCheat()&&GameManager.instance.IsFirstChallenge())
         {
             Challenge.GetComponent<TweenScale>().Play();
         }
-        if (!GameManager.instance.IsFirstChalllenge())
+        if (!GameManager.instance.IsFirstChallenge())
         {
             Challenge.GetComponent<TweenScale>().Stop();
             Challenge.transform.localScale = new Vector3(1,1,1);
@@ -167,16 +167,16 @@ public class HomeController : SceneController<HomeController>
     /// The free spin is open again when no spin time is saved or 30 minutes have passed; either way
     /// the second-spin state is reset.
     /// </summary>
-    private bool CheckCanShowShare()
+    private bool CheckCanCheat()
     {
-        TimeSpan day = DateTime.Now - GameManager.instance.GetLuckTime();
+        TimeSpan elapsed = DateTime.Now - GameManager.instance.GetLuckTime();
 
         if (GameManager.instance.GetLuckTime() == DateTime.MinValue)
         {
             GameManager.instance.SetSecondCheatNone();
             return true;
         }
-        else if (day.TotalMinutes >= 30)
+        else if (elapsed.TotalMinutes >= 30)
         {
             GameManager.instance.SetSecondCheatNone();
             return true;

@@ -17,7 +17,7 @@ public class Locked : MonoBehaviour
     private bool isRotation;
     private EzTiming.Job rotating;
     private TweenRotate tweenRotate;
-    private float targrt = 10;
+    private float target = 10;
 
     public virtual void Start()
     {
@@ -186,9 +186,9 @@ public class Locked : MonoBehaviour
 
     void Shake()
     {
-        // Lerp with t = deltaTime gives about targrt*dt, so at 60 fps it turns roughly
+        // Lerp with t = deltaTime gives about target*dt, so at 60 fps it turns roughly
         // 10*(1/60)*10 ≈ 1.7 degrees per frame.
-        float changerot = Mathf.Lerp(0, targrt, Time.deltaTime);
+        float changerot = Mathf.Lerp(0, target, Time.deltaTime);
        transform.Rotate(0, 0, changerot * 10);
 
         // Euler z wraps to 0..360, so a right tilt shows as 10..300 and a left tilt as 300..350;
@@ -197,7 +197,7 @@ public class Locked : MonoBehaviour
         {
             if (transform.rotation.eulerAngles.z <= 300f)
             {
-                targrt = -10;
+                target = -10;
             }
         }
 
@@ -205,7 +205,7 @@ public class Locked : MonoBehaviour
         {
             if (transform.rotation.eulerAngles.z >= 300f)
             {
-                targrt = 10;
+                target = 10;
             }
         }
     }

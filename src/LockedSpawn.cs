@@ -51,12 +51,12 @@ public class LockedSpawn : EzSpawner<Locked, LockedSpawn>
     public Locked Create( GameObject prefabs,Vector3 position)
     {
         Scale = Random.Range(minScale, maxScale);
-        var retlocck = Create();
-        retlocck.transform.rotation = Quaternion.identity;
-        retlocck.transform.position = position;
-        retlocck.transform.localScale = prefab.transform.localScale * Scale;
-        retlocck.transform.SetParent(Parent);
-        return retlocck;
+        var locked = Create();
+        locked.transform.rotation = Quaternion.identity;
+        locked.transform.position = position;
+        locked.transform.localScale = prefab.transform.localScale * Scale;
+        locked.transform.SetParent(Parent);
+        return locked;
     }
 
 

@@ -22,23 +22,23 @@ public class LuckyRollerPanel : Panel
     private void Start()
     {
         gainCoin.gameObject.SetActive(false);
-        cheatBtn.SetActive(CheckCanShowShare());
-        cheatAgainBtn.SetActive(!CheckCanShowShare());
+        cheatBtn.SetActive(CheckCanCheat());
+        cheatAgainBtn.SetActive(!CheckCanCheat());
         gainCoin.target = GameObject.Find("Coin").transform;
     }
 
     public void BtnShow()
     {
-        cheatBtn.SetActive(CheckCanShowShare());
-        cheatAgainBtn.SetActive(!CheckCanShowShare());
+        cheatBtn.SetActive(CheckCanCheat());
+        cheatAgainBtn.SetActive(!CheckCanCheat());
     }
 
-    private bool CheckCanShowShare()
+    private bool CheckCanCheat()
     {
-        TimeSpan day = DateTime.Now - GameManager.instance.GetLuckTime();
+        TimeSpan elapsed = DateTime.Now - GameManager.instance.GetLuckTime();
         // Seconds left of the 30-minute wait; e.g. 10 minutes after the last spin gives 1200. It
         // can be negative once the wait is over, but the timer is then hidden.
-        TimeDown.GetComponent<Countdown>().count = 30 * 60 - (int) day.TotalSeconds;
+        TimeDown.GetComponent<Countdown>().count = 30 * 60 - (int) elapsed.TotalSeconds;
 
         if (GameManager.instance.GetLuckTime() == DateTime.MinValue)
         {
@@ -47,7 +47,7 @@ public class LuckyRollerPanel : Panel
             GameManager.instance.SetSecondCheatNone();
             return true;
         }
-        else if (day.TotalMinutes >= 30)
+        else if (elapsed.TotalMinutes >= 30)
         {
             TimeDown.SetActive(false);
             TimeText.SetActive(false);
@@ -71,7 +71,7 @@ public class LuckyRollerPanel : Panel
         cheatAgainBtn.SetActive(true);
         // Saves the spin time first so the check below starts the 30-minute countdown.
         GameManager.instance.SetLuckTime(DateTime.Now);
-        CheckCanShowShare();
+        CheckCanCheat();
 
         if (GameManager.instance.IsFirstCheat())
         {

@@ -29,17 +29,17 @@ public class PillSpawn : EzPool<Pill, PillSpawn>
 
     public Pill Create(Vector3 position)
     {
-        var retlocck = Create();
+        var pill = Create();
         // The pool may return null, and then nothing is placed and null is returned to the caller.
-        if (retlocck != null)
+        if (pill != null)
         {
-            retlocck.transform.rotation = Quaternion.identity;
-            retlocck.transform.position = position;
-            retlocck.transform.localScale = prefab.transform.localScale;
-            retlocck.transform.SetParent(rootTransform);
+            pill.transform.rotation = Quaternion.identity;
+            pill.transform.position = position;
+            pill.transform.localScale = prefab.transform.localScale;
+            pill.transform.SetParent(rootTransform);
         }
 
-        return retlocck;
+        return pill;
     }
 
     void Update()

@@ -45,19 +45,19 @@ public class RotateBron : EzPool<DanJuan, RotateBron>
 
     public Locked Create(Vector3 position)
     {
-        var retlocck = Create();
-        if (retlocck != null)
+        var locked = Create();
+        if (locked != null)
         {
-            retlocck.transform.rotation = Quaternion.identity;
-            retlocck.transform.position = position;
-            retlocck.transform.localScale = prefab.transform.localScale;
+            locked.transform.rotation = Quaternion.identity;
+            locked.transform.position = position;
+            locked.transform.localScale = prefab.transform.localScale;
             // The layer is reset on every reuse because a pooled piece may have turned into
             // border.
-            retlocck.gameObject.layer = GameManager.instance.lockedLayer;
-            retlocck.transform.SetParent(Parent);
+            locked.gameObject.layer = GameManager.instance.lockedLayer;
+            locked.transform.SetParent(Parent);
         }
 
-        return retlocck;
+        return locked;
     }
 
     void Update()

@@ -37,23 +37,23 @@ public class SphereSpwan : EzPool<Locked, SphereSpwan>
         var ballRandom = Random.Range(0, Singleton<GameController>.GetInstance().balls.Length);
 
         Scale = Random.Range(minScale, maxScale);
-        var retlocck = Create();
-        if (retlocck != null)
+        var locked = Create();
+        if (locked != null)
         {
-            retlocck.transform.rotation = Quaternion.identity;
-            retlocck.transform.position = position;
-            retlocck.transform.localScale = prefab.transform.localScale * Scale;
+            locked.transform.rotation = Quaternion.identity;
+            locked.transform.position = position;
+            locked.transform.localScale = prefab.transform.localScale * Scale;
             // The layer is reset on every reuse because a recycled piece may still be on the
             // border layer.
-            retlocck.gameObject.layer = GameManager.instance.lockedLayer;
-            retlocck.transform.SetParent(rootTransform);
-            retlocck.gameObject.GetComponent<SpriteRenderer>().sprite =
+            locked.gameObject.layer = GameManager.instance.lockedLayer;
+            locked.transform.SetParent(rootTransform);
+            locked.gameObject.GetComponent<SpriteRenderer>().sprite =
                 Singleton<GameController>.GetInstance().balls[ballRandom];
 
-            SetLockedType(retlocck);
+            SetLockedType(locked);
         }
 
-        return retlocck;
+        return locked;
     }
 
     /// <summary>

@@ -114,7 +114,7 @@ public class HomeTests
         Assert.Equal("Canvas/Gift", Hints());
         Play.Do("click Canvas/Gift", "click " + Wheel + "CheatBtn", "wait 3");
         Assert.Equal("Canvas/Challenge", Hints());
-        GM.FirstChalllenge();
+        GM.FirstChallenge();
         Visit();
         Assert.Equal("", Hints());
     }
