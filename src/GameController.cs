@@ -124,9 +124,9 @@ public class GameController : Singleton<GameController>
 
         // An accessory index of -1 means no hat; otherwise the prefab name is one higher, so index
         // 0 loads "hat1_01".
-        HasHat = GameManager.instance.CurrentAccessoriesSkin == -1 ? false : true;
+        HasHat = GameManager.instance.CurrentAccessoriesSkin != -1;
         int index = GameManager.instance.CurrentAccessoriesSkin+1;
-        Hat.enabled = GameManager.instance.CurrentAccessoriesSkin == -1 ? false : true;
+        Hat.enabled = GameManager.instance.CurrentAccessoriesSkin != -1;
         if (Hat.enabled)
         {
             Hat.sprite = GameManager.instance.LoadPrefab("hat" + index + "_01").GetComponent<SpriteRenderer>().sprite;

@@ -41,10 +41,10 @@ public class HandleItem : ScrollListItem
             isCanBuy = false;
         }
         //等待到列表创建成功再开始判断
-        EzTiming.CallDelayed(0.15f, new System.Action(() =>
+        EzTiming.CallDelayed(0.15f, () =>
         {
             ChangeItem();
-        }));
+        });
         // Highlights the focused row before the delayed ChangeItem runs.
         if (scrollList.currentIndex == index)
         {

@@ -11,7 +11,7 @@ public class HandleShop : MonoBehaviour
     {
         // Must be set before the list builds its rows.
         scrollList.itemCount = GameManager.instance.handles.Length;
-        EzTiming.CallDelayed(0.1f, new System.Action(() =>
+        EzTiming.CallDelayed(0.1f, () =>
         {
             // Rows exist only after the delay. Until then handles stays null, and ChangeValue and
             // ResetValue do nothing.
@@ -22,7 +22,7 @@ public class HandleShop : MonoBehaviour
             }
             // Opens focused on the equipped handle.
             scrollList.Scroll(GameManager.instance.CurrentHandleSkin, 0);
-        }));
+        });
     }
     void Update()
     {

@@ -118,7 +118,7 @@ public class HomeController : SceneController<HomeController>
 
     public void ClickShopBtn()
     {
-        ShopPanel shopPanel = (ShopPanel)Panel.Open("ShopPanel", shopCanvas);
+        Panel.Open("ShopPanel", shopCanvas);
 
     }
 
@@ -139,9 +139,9 @@ public class HomeController : SceneController<HomeController>
             shareBtn.SetActive(true);
             helpBtn.SetActive(true);
             musicBtn.SetActive(true);
-            shareBtn.transform.transform.DOLocalMoveY(-80,0.2f);
-            helpBtn.transform.transform.DOLocalMoveY(-160, 0.2f);
-            musicBtn.transform.transform.DOLocalMoveY(-240, 0.2f);
+            shareBtn.transform.DOLocalMoveY(-80,0.2f);
+            helpBtn.transform.DOLocalMoveY(-160, 0.2f);
+            musicBtn.transform.DOLocalMoveY(-240, 0.2f);
         }
         else
         {
@@ -155,9 +155,9 @@ public class HomeController : SceneController<HomeController>
     public void HideMoreBtn()
     {
         ShowMore = false;
-        shareBtn.transform.transform.DOLocalMoveY(0, 0.2f);
-        helpBtn.transform.transform.DOLocalMoveY(0,0.2f);
-        musicBtn.transform.transform.DOLocalMoveY(0,0.2f);
+        shareBtn.transform.DOLocalMoveY(0, 0.2f);
+        helpBtn.transform.DOLocalMoveY(0,0.2f);
+        musicBtn.transform.DOLocalMoveY(0,0.2f);
         shareBtn.SetActive(false);
         helpBtn.SetActive(false);
         musicBtn.SetActive(false);

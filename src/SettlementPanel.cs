@@ -16,10 +16,10 @@ public class SettlementPanel : Panel
         CoinNum.text = GameController.instance.CurrentGameCoin.ToString();
         // Giving up is hidden for the first 2 seconds.
         GiveUpBtn.SetActive(false);
-        EzTiming.CallDelayed(2f, new System.Action(() =>
+        EzTiming.CallDelayed(2f, () =>
         {
             GiveUpBtn.SetActive(true);
-        }));
+        });
     }
 
     // Update is called once per frame

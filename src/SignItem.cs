@@ -18,7 +18,7 @@ public class SignItem : MonoBehaviour
         addCoinText = transform.Find("AddCoinNum").GetComponent<Text>();
         addCoinText.text = "+" + signCoinNum;
         gainCoins = transform.parent.parent.Find("GainCoins").GetComponent<GainCoins>();
-        gainCoins.target = GameObject.Find("Coin").gameObject.transform;
+        gainCoins.target = GameObject.Find("Coin").transform;
         // Days up to the streak are shown signed. With a streak of 2, days 1 and 2 turn grey and
         // day 3 pulses.
         if (GameManager.instance.continuousSignCount >= DayNum)

@@ -37,10 +37,10 @@ public class SkinItem : ScrollListItem
             isCanBuy = false;
         }
         //等待到列表创建成功再开始判断
-        EzTiming.CallDelayed(0.15f, new System.Action(() =>
+        EzTiming.CallDelayed(0.15f, () =>
         {
             ChangeItem();
-        }));
+        });
         if (scrollList.currentIndex == index)
         {
             bgImage.enabled = true;

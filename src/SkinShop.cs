@@ -11,7 +11,7 @@ public class SkinShop : MonoBehaviour
     {
         // Must be set before the list builds its rows.
         scrollList.itemCount = GameManager.instance.skins.Length;
-        EzTiming.CallDelayed(0.1f, new System.Action(() =>
+        EzTiming.CallDelayed(0.1f, () =>
         {
             // Rows exist only after the delay. Until then skins stays null, and ChangeValue and
             // ResetValue do nothing.
@@ -28,7 +28,7 @@ public class SkinShop : MonoBehaviour
             else {
                 scrollList.Scroll(GameManager.instance.CurrentSkin, 0);
             }
-        })
+        }
         );
     }
     void Update()
