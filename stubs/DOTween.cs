@@ -31,24 +31,24 @@ namespace DG.Tweening
 
     public static class ShortcutExtensions
     {
-        static float L(float a, float b, float k) => a + (b - a) * k;
+        static float Lerp(float a, float b, float k) => a + (b - a) * k;
 
         public static Tweener DOMoveY(this Transform t, float endValue, float duration)
         {
             float y0 = t.position.y;
-            return new Tweener(t, duration, k => { var p = t.position; t.position = new Vector3(p.x, L(y0, endValue, k), p.z); });
+            return new Tweener(t, duration, k => { var p = t.position; t.position = new Vector3(p.x, Lerp(y0, endValue, k), p.z); });
         }
 
         public static Tweener DOLocalMoveY(this Transform t, float endValue, float duration)
         {
             float y0 = t.localPosition.y;
-            return new Tweener(t, duration, k => { var p = t.localPosition; t.localPosition = new Vector3(p.x, L(y0, endValue, k), p.z); });
+            return new Tweener(t, duration, k => { var p = t.localPosition; t.localPosition = new Vector3(p.x, Lerp(y0, endValue, k), p.z); });
         }
 
         public static Tweener DOScale(this Transform t, float endValue, float duration)
         {
             var s = t.localScale;
-            return new Tweener(t, duration, k => t.localScale = new Vector3(L(s.x, endValue, k), L(s.y, endValue, k), L(s.z, endValue, k)));
+            return new Tweener(t, duration, k => t.localScale = new Vector3(Lerp(s.x, endValue, k), Lerp(s.y, endValue, k), Lerp(s.z, endValue, k)));
         }
 
         // Turns the camera about z by random angles within strength (vibrato changes over the duration), decaying to the start rotation.

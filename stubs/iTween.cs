@@ -28,11 +28,11 @@ public class iTween : MonoBehaviour
         float to = Convert.ToSingle(args["alpha"]);
         var sr = target.GetComponent<SpriteRenderer>();
         var g = target.GetComponent<Graphic>();
-        float sa = sr != null ? sr.color.a : 0, ga = g != null ? g.color.a : 0;
+        float spriteFrom = sr != null ? sr.color.a : 0, graphicFrom = g != null ? g.color.a : 0;
         Launch(target, "fade", args, out _).apply = k =>
         {
-            if (sr != null) sr.color = Alpha(sr.color, L(sa, to, k));
-            if (g != null) g.color = Alpha(g.color, L(ga, to, k));
+            if (sr != null) sr.color = Alpha(sr.color, Lerp(spriteFrom, to, k));
+            if (g != null) g.color = Alpha(g.color, Lerp(graphicFrom, to, k));
         };
     }
 
@@ -46,7 +46,7 @@ public class iTween : MonoBehaviour
         it.apply = k =>
         {
             float d = 1f - k;
-            tr.localScale = k < 1f ? new Vector3(b.x + R(amount.x) * d, b.y + R(amount.y) * d, b.z + R(amount.z) * d) : b;
+            tr.localScale = k < 1f ? new Vector3(b.x + Jitter(amount.x) * d, b.y + Jitter(amount.y) * d, b.z + Jitter(amount.z) * d) : b;
         };
     }
 
@@ -63,8 +63,8 @@ public class iTween : MonoBehaviour
         return it;
     }
 
-    static float L(float a, float b, float k) => a + (b - a) * k;
-    static float R(float x) => UnityEngine.Random.Range(-x, x);
+    static float Lerp(float a, float b, float k) => a + (b - a) * k;
+    static float Jitter(float x) => UnityEngine.Random.Range(-x, x);
     static Color Alpha(Color c, float a) => new Color(c.r, c.g, c.b, a);
 
     void Update()

@@ -1,4 +1,4 @@
-// Stand-in for Unity's asset side (plain): Resources.Load of the JSON asset format (see DESIGN.md), TextAsset,
+// Stand-in for Unity's asset side (plain): Resources.Load of the JSON asset format, TextAsset,
 // the serialized-field copy behind Instantiate, and UnityEvent with the persistent calls that assets wire.
 using System;
 using System.Collections;

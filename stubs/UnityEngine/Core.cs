@@ -256,7 +256,7 @@ namespace UnityEngine
         public static TextWriter Out = Console.Out;
         public static int Errors;
         public static bool Quit;
-        internal static bool loading, inFrame;
+        internal static bool loading;
         internal static int frame;
         internal static double now;
         internal static string activeScene = "", pendingScene;
@@ -304,7 +304,6 @@ namespace UnityEngine
         /// <summary>One frame: Start, FixedUpdate, Update, coroutines, Invokes, OnGUI, then a pending scene load.</summary>
         public static void Step()
         {
-            inFrame = true;
             frame++;
             now = frame * (double)FrameLength;
             foreach (var c in Live()) if (!c.started && Alive(c)) { c.started = true; Call(c, "Start"); }
@@ -320,7 +319,6 @@ namespace UnityEngine
             }
             foreach (var c in Live()) if (c.started && Alive(c)) Call(c, "OnGUI");
             Input.EndFrame();
-            inFrame = false;
             if (pendingScene != null) LoadNow();
         }
         public static void Run(float seconds)
@@ -515,7 +513,7 @@ namespace UnityEngine
             try { root = CopyTree(src, map); }
             finally { loading = false; }
             foreach (var pair in map)
-                if (pair.Key is Component from) Assets.CopyFields(from, (Component)pair.Value, map);
+                if (pair.Key is Component from) Assets.CopyFields(from, pair.Value, map);
             root.name = src.name + "(Clone)";
             foreach (var g in Tree(root)) g.inScene = true;
             root.transform.Attach(parent);

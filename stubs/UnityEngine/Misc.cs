@@ -44,7 +44,7 @@ namespace UnityEngine
         internal static void Reset() => store = null;
         static void Write() => File.WriteAllText(loadedFrom, JsonSerializer.Serialize(store, Options));
         static bool Remove(string key) => Data.Int.Remove(key) | store.String.Remove(key);
-        static void Set<T>(Func<Store, Dictionary<string, T>> d, string key, T value) { Remove(key); d(store)[key] = value; Write(); }
+        static void Set<T>(Func<Store, Dictionary<string, T>> table, string key, T value) { Remove(key); table(store)[key] = value; Write(); }
         public static int GetInt(string key, int defaultValue = 0) => Data.Int.TryGetValue(key, out var v) ? v : defaultValue;
         public static string GetString(string key, string defaultValue = "") => Data.String.TryGetValue(key, out var v) ? v : defaultValue;
         public static void SetInt(string key, int value) => Set(s => s.Int, key, value);
