@@ -1,5 +1,5 @@
 // The host's part (stands in for the Unity player): starts the Splash scene, runs the frame loop and reads the
-// player's gestures as typed commands (DESIGN.md, "The host"), printing what each shows.
+// player's gestures as typed commands (README, "Play"), printing what each shows.
 using System;
 using System.Globalization;
 using System.Linq;
@@ -9,7 +9,7 @@ using Object = UnityEngine.Object;
 
 public static class Host
 {
-    static readonly CultureInfo C = CultureInfo.InvariantCulture;
+    static readonly CultureInfo Invariant = CultureInfo.InvariantCulture;
 
     public static void Start()
     {
@@ -26,7 +26,7 @@ public static class Host
         string rest = string.Join(" ", words.Skip(1));
         switch (words[0])
         {
-            case "wait": Engine.Run(float.Parse(words[1], C)); return;
+            case "wait": Engine.Run(float.Parse(words[1], Invariant)); return;
             case "screen": Screen(); return;
             case "click":
                 Act(Find(rest), go =>
@@ -40,27 +40,27 @@ public static class Host
             case "scroll":
                 Act(Find(words[1]), go => go.GetComponent<ScrollList>().Scroll(int.Parse(words[2]), 0));
                 return;
-            case "touch": Input.Touch(new Vector3(float.Parse(words[1], C), float.Parse(words[2], C))); Engine.Step(); return;
+            case "touch": Input.Touch(new Vector3(float.Parse(words[1], Invariant), float.Parse(words[2], Invariant))); Engine.Step(); return;
             case "release": Input.Release(); Engine.Step(); return;
             case "key": Input.PressKey(Enum.Parse<KeyCode>(words[1])); Engine.Step(); return;
             case "test1": Scenes.test1 = words.Skip(1).ToArray(); UnityEngine.SceneManagement.SceneManager.LoadScene("Test1"); Engine.Step(); return;
             case "gui": GUI.pressed = rest; Engine.Step(); GUI.pressed = null; return;
             case "collision":
             case "trigger":
-                var a = Find(words[^2]);
-                var b2 = Find(words[^1]);
-                if (a == null || b2 == null) return;
+                var bodyA = Find(words[^2]);
+                var bodyB = Find(words[^1]);
+                if (bodyA == null || bodyB == null) return;
                 Engine.Guard(() =>
                 {
                     if (words[0] == "trigger")
                     {
-                        a.SendMessage("OnTriggerEnter2D", b2.GetComponent<Collider2D>());
-                        b2.SendMessage("OnTriggerEnter2D", a.GetComponent<Collider2D>());
+                        bodyA.SendMessage("OnTriggerEnter2D", bodyB.GetComponent<Collider2D>());
+                        bodyB.SendMessage("OnTriggerEnter2D", bodyA.GetComponent<Collider2D>());
                         return;
                     }
                     var message = "OnCollision" + char.ToUpper(words[1][0]) + words[1].Substring(1) + "2D";
-                    a.SendMessage(message, new Collision2D(b2));
-                    b2.SendMessage(message, new Collision2D(a));
+                    bodyA.SendMessage(message, new Collision2D(bodyB));
+                    bodyB.SendMessage(message, new Collision2D(bodyA));
                 }, line);
                 Engine.Step();
                 return;
@@ -78,8 +78,8 @@ public static class Host
     /// <summary>An active object by path, or the first whose name starts with the text (NAME#N: the N-th such one).</summary>
     static GameObject Find(string name)
     {
-        int h = name.LastIndexOf('#'), n = 0;
-        if (h > 0 && int.TryParse(name.Substring(h + 1), out n)) name = name.Remove(h);
+        int hashAt = name.LastIndexOf('#'), n = 0;
+        if (hashAt > 0 && int.TryParse(name.Substring(hashAt + 1), out n)) name = name.Remove(hashAt);
         var go = (n > 0 ? null : GameObject.Find(name)) ?? Object.FindObjectsOfType<GameObject>().Where(g => g.name.StartsWith(name)).ElementAtOrDefault(Math.Max(n, 1) - 1);
         if (go == null) Engine.Log("nothing named " + name);
         return go;
@@ -93,9 +93,9 @@ public static class Host
         var p = t.position;
         float sx = 1, sy = 1;
         for (var u = t; u != null; u = u.parent) { sx *= u.localScale.x; sy *= u.localScale.y; }
-        return string.Format(C, " at ({0:F2}, {1:F2})", p.x, p.y)
-            + (Math.Abs(sx - 1) < 0.005f && Math.Abs(sy - 1) < 0.005f ? "" : string.Format(C, sx == sy ? " scale {0:F2}" : " scale ({0:F2}, {1:F2})", sx, sy))
-            + (Math.Abs(color.a - 1) < 0.005f ? "" : string.Format(C, " alpha {0:F2}", color.a));
+        return string.Format(Invariant, " at ({0:F2}, {1:F2})", p.x, p.y)
+            + (Math.Abs(sx - 1) < 0.005f && Math.Abs(sy - 1) < 0.005f ? "" : string.Format(Invariant, sx == sy ? " scale {0:F2}" : " scale ({0:F2}, {1:F2})", sx, sy))
+            + (Math.Abs(color.a - 1) < 0.005f ? "" : string.Format(Invariant, " alpha {0:F2}", color.a));
     }
 
     /// <summary>The scene, the open panels, the camera, every active Text and the sprite of every active Image and SpriteRenderer with where it is.</summary>
@@ -105,7 +105,7 @@ public static class Host
         Engine.Log("scene: " + Engine.ActiveScene);
         Engine.Log("panels: " + string.Join(", ", Object.FindObjectsOfType<Panel>().Select(p => p.name)));
         if (Camera.main is Camera cam)
-            Engine.Log("camera " + PathOf(cam.transform) + (Math.Abs(cam.transform.eulerAngles.z) < 0.005f ? "" : string.Format(C, " rotation {0:F2}", cam.transform.eulerAngles.z)));
+            Engine.Log("camera " + PathOf(cam.transform) + (Math.Abs(cam.transform.eulerAngles.z) < 0.005f ? "" : string.Format(Invariant, " rotation {0:F2}", cam.transform.eulerAngles.z)));
         foreach (var t in Object.FindObjectsOfType<Text>().Where(t => t.enabled))
             Engine.Log("text " + PathOf(t.transform) + ": " + t.text.Replace("\n", "\\n")
                 + (t.GetComponent<BaseMeshEffect>() != null ? " (" + t.vertices.Count + " vertices)" : ""));

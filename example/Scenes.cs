@@ -59,7 +59,7 @@ public static class Scenes
         Add<CanvasScaler>(canvas, s => s.matchWidthOrHeight = 1);
         return canvas.transform;
     }
-    static void Camera() => Add<Camera>(Obj("Main Camera", y: 0)).tag = "MainCamera";
+    static void Camera() => Add<Camera>(Obj("Main Camera")).tag = "MainCamera";
     static void Background()
     {
         var bg = Obj("Bg");
@@ -71,7 +71,7 @@ public static class Scenes
     {
         Camera();
         Add<SplashController>(Obj("SplashController"));
-        var manager = (GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>("GameManager"));
+        var manager = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("GameManager"));
         manager.name = "GameManager";
     }
 

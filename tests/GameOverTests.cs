@@ -1,10 +1,10 @@
 using System;
 using Xunit;
 
-// Jobs 9-11: a miss without a hat, RevivePanel, SettlementPanel, GameOverPanel and the promo video.
+// A miss without a hat, RevivePanel, SettlementPanel, GameOverPanel and the promo video.
 public class GameOverTests
 {
-    const string R = "Canvas/RevivePanel/", G = "Canvas/GameOverPanel/", S = "Canvas/SettlementPanel/";
+    const string RevivePath = "Canvas/RevivePanel/", GameOverPath = "Canvas/GameOverPanel/", SettlementPath = "Canvas/SettlementPanel/";
 
     static readonly string[] Round = { "wait 3", "click Canvas/SignPanel/CloseBtn", "drag Canvas/Start", "wait 0.1", "click Canvas/HelpPanel/CloseBtn", "wait 1" };
 
@@ -29,10 +29,10 @@ public class GameOverTests
         var panel = Play.Do("wait 1", "screen");
         Assert.Equal(1, GameManager.instance.bestScore);
         Assert.Contains("panels: RevivePanel", panel);
-        Assert.Contains("text " + R + "Countdown: 5", panel);
+        Assert.Contains("text " + RevivePath + "Countdown: 5", panel);
         Assert.Contains("video: promo", panel);
-        Assert.DoesNotContain(R + "Video", panel);
-        Assert.Contains("EzAds: rewarded video shown", Play.Do("click " + R + "ReviveBtn"));
+        Assert.DoesNotContain(RevivePath + "Video", panel);
+        Assert.Contains("EzAds: rewarded video shown", Play.Do("click " + RevivePath + "ReviveBtn"));
         // After the ad the round goes on and no later panel opens.
         var on = Play.Do("wait 6", "screen");
         Assert.Contains("panels: \n", on);
@@ -48,10 +48,10 @@ public class GameOverTests
         Miss(3);
         var s = Play.Do("wait 1", "wait 5.2", "screen");
         Assert.Contains("panels: SettlementPanel", s);
-        Assert.Contains("text " + S + "CoinNum: 3", s);
-        Assert.DoesNotContain(S + "GiveUpBtn", s);
-        Assert.Contains("image " + S + "GiveUpBtn", Play.Do("wait 2", "screen"));
-        Assert.Contains("EzAds: rewarded video shown", Play.Do("click " + S + "DoubleBtn"));
+        Assert.Contains("text " + SettlementPath + "CoinNum: 3", s);
+        Assert.DoesNotContain(SettlementPath + "GiveUpBtn", s);
+        Assert.Contains("image " + SettlementPath + "GiveUpBtn", Play.Do("wait 2", "screen"));
+        Assert.Contains("EzAds: rewarded video shown", Play.Do("click " + SettlementPath + "DoubleBtn"));
         Assert.Contains("GameOverPanel", Play.Do("wait 0.6", "screen"));
         Assert.Equal(3, GameManager.instance.Coins);
     }
@@ -62,11 +62,11 @@ public class GameOverTests
         Miss();
         var over = Play.Do("wait 1", "wait 5.2", "screen");
         Assert.Contains("panels: GameOverPanel", over);
-        Assert.DoesNotContain(G + "Promo", over);
-        var again = Play.Do("click " + G + "Restart", "wait 0.1", "screen");
+        Assert.DoesNotContain(GameOverPath + "Promo", over);
+        var again = Play.Do("click " + GameOverPath + "Restart", "wait 0.1", "screen");
         Assert.Contains("scene: Game", again);
         Assert.Contains("sprite Cat: cat1 at", again);
-        Assert.Contains("scene: Home", Play.Do("wait 3", "trigger Cube(Clone) Cat", "wait 6.2", "click " + G + "Home", "wait 0.1", "screen"));
+        Assert.Contains("scene: Home", Play.Do("wait 3", "trigger Cube(Clone) Cat", "wait 6.2", "click " + GameOverPath + "Home", "wait 0.1", "screen"));
     }
 
     // Give-up picks the panel by the round's coins, and the countdown then opens nothing more.
@@ -74,13 +74,13 @@ public class GameOverTests
     public void GiveUpGoesToSettlementWithCoinsElseGameOver()
     {
         Miss(2);
-        var s = Play.Do("wait 1", "click " + R + "GiveUpBtn", "wait 6", "screen");
+        var s = Play.Do("wait 1", "click " + RevivePath + "GiveUpBtn", "wait 6", "screen");
         Assert.Contains("panels: SettlementPanel\n", s);
-        var over = Play.Do("wait 2", "click " + S + "GiveUpBtn", "screen");
+        var over = Play.Do("wait 2", "click " + SettlementPath + "GiveUpBtn", "screen");
         Assert.Contains("GameOverPanel", over);
         Assert.Equal(0, GameManager.instance.Coins);
         Miss();
-        Assert.Contains("panels: GameOverPanel\n", Play.Do("wait 1", "click " + R + "GiveUpBtn", "wait 6", "screen"));
+        Assert.Contains("panels: GameOverPanel\n", Play.Do("wait 1", "click " + RevivePath + "GiveUpBtn", "wait 6", "screen"));
     }
 
     [Fact]
@@ -94,16 +94,16 @@ public class GameOverTests
             Miss();
             var revive = Play.Do("wait 1", "screen");
             Assert.Contains("video: http://ads.test/v.mp4", revive);
-            Assert.Contains("image " + R + "Video: promo", revive);
-            Assert.Contains("Application.OpenURL http://ads.test/go", Play.Do("click " + R + "Video"));
+            Assert.Contains("image " + RevivePath + "Video: promo", revive);
+            Assert.Contains("Application.OpenURL http://ads.test/go", Play.Do("click " + RevivePath + "Video"));
             var over = Play.Do("wait 5.2", "screen");
             Assert.Contains("video: http://ads.test/v.mp4", over);
-            Assert.Contains("image " + G + "Promo", over);
-            var promo = UnityEngine.GameObject.Find(G + "Promo").GetComponent<UnityEngine.UI.Image>();
+            Assert.Contains("image " + GameOverPath + "Promo", over);
+            var promo = UnityEngine.GameObject.Find(GameOverPath + "Promo").GetComponent<UnityEngine.UI.Image>();
             var sprite = promo.sprite;
             Play.Do("wait 0.1");
             Assert.Same(sprite, promo.sprite);   // one sprite for the video, not one a frame
-            var click = Play.Do("click " + G + "Promo");
+            var click = Play.Do("click " + GameOverPath + "Promo");
             Assert.Contains("EzAnalytics: Video_Ad, Click", click);
             Assert.Contains("Application.OpenURL http://ads.test/go", click);
         }
