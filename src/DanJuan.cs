@@ -4,7 +4,7 @@ using Segment = MEC.Segment;
 
 public class DanJuan : Locked
 {
-    Transform parent;
+    Transform rotateParent;
     Rigidbody2D rg2D;
     public TweenRotate tweenRotate;
     public override void Start()
@@ -12,7 +12,7 @@ public class DanJuan : Locked
         base.Start();
         rg2D = GetComponent<Rigidbody2D>();
         // Looked up by name once. A scene object named "Rotate" must exist.
-        parent = GameObject.Find("Rotate").transform;
+        rotateParent = GameObject.Find("Rotate").transform;
         if (transform.parent.GetComponent<TweenRotate>() != null)
         {
             // Keeps the parent's tween from spawn time, so it can still be stopped after
@@ -30,7 +30,7 @@ public class DanJuan : Locked
         // stops.
         if (collision.gameObject.layer == GameManager.instance.handLayer)
         {
-            transform.SetParent(parent);
+            transform.SetParent(rotateParent);
             if (tweenRotate != null)
             {
                 tweenRotate.Stop();
